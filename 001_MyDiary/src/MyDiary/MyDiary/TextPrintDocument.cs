@@ -16,6 +16,7 @@ namespace MyDiary
 		private Font font;
 		private int nextLine;
 		private bool titlePrinted;
+		private StringFormat format = new StringFormat(StringFormatFlags.NoClip);	// Mono's printer graphics clip a line away
 
 		public TextPrintDocument(string title, StringReader text, Font font)
 		{
@@ -43,7 +44,7 @@ namespace MyDiary
 			{
 				Font titleFont = new Font(font, FontStyle.Bold);
 				float height = lineHeight(g, title, titleFont, area.Width);
-				g.DrawString(title, titleFont, Brushes.Black, new RectangleF(area.Left, y, area.Width, height));
+				g.DrawString(title, titleFont, Brushes.Black, new RectangleF(area.Left, y, area.Width, height), format);
 				y += height + font.GetHeight(g);
 				titleFont.Dispose();
 				titlePrinted = true;
@@ -54,7 +55,7 @@ namespace MyDiary
 				float height = lineHeight(g, line, font, area.Width);
 				if (y + height > area.Bottom && y > area.Top)
 					break;
-				g.DrawString(line, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, height));
+				g.DrawString(line, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, height), format);
 				y += height;
 				nextLine++;
 			}
@@ -63,7 +64,7 @@ namespace MyDiary
 
 		private float lineHeight(Graphics g, string text, Font textFont, int width)
 		{
-			return Math.Max(g.MeasureString(text, textFont, width).Height, textFont.GetHeight(g));
+			return Math.Max(g.MeasureString(text, textFont, width, format).Height, textFont.GetHeight(g));
 		}
 	}
 }
