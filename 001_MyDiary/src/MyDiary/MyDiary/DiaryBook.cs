@@ -678,6 +678,7 @@ namespace MyDiary
 						oleCmd.ExecuteNonQuery();
 					}
 				}
+				bTextChanged=false;		// saved: 退出 and then closing the window do not save it again
 			}
 			catch
 			{
