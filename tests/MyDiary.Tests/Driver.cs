@@ -14,8 +14,6 @@ namespace MyDiary.Tests
 	{
 		public DiaryBook Book;
 		public List<string> Messages = new List<string>();	// message boxes, answered with OK
-		private Action<Form> answer;
-		private Exception failure;
 
 		public Driver(string user)
 		{
@@ -62,8 +60,7 @@ namespace MyDiary.Tests
 		// Runs action; each dialog it opens goes to answer, message boxes are read and closed.
 		public void Run(Action action, Action<Form> answer)
 		{
-			this.answer = answer;
-			failure = null;
+			Exception failure = null;
 			HashSet<Form> seen = new HashSet<Form>();
 			Timer timer = new Timer();
 			timer.Interval = 20;
@@ -72,7 +69,7 @@ namespace MyDiary.Tests
 				foreach (Form form in Application.OpenForms)
 					if (form != Book && form.Visible && seen.Add(form))
 					{
-						Answer(form);
+						failure = Answer(form, answer) ?? failure;
 						break;
 					}
 			};
@@ -89,7 +86,8 @@ namespace MyDiary.Tests
 				throw failure;
 		}
 
-		private void Answer(Form form)
+		// Answers one dialog; gives back what went wrong in answering it, if anything.
+		private Exception Answer(Form form, Action<Form> answer)
 		{
 			try
 			{
@@ -101,11 +99,12 @@ namespace MyDiary.Tests
 				}
 				else
 					answer(form);
+				return null;
 			}
 			catch (Exception e)
 			{
-				failure = e;
 				form.Close();
+				return e;
 			}
 		}
 
