@@ -26,6 +26,7 @@ namespace MyDiary.Tests
 				Assert.StartsWith("欢迎 Jane 今天是", diary.Book.Text);
 				diary.Page.Text = "Went to the sea.";
 				Assert.Equal("篇幅长度: 16", diary.Book.Controls["lblCharCount"].Text);
+				diary.Page.Select(0, 4);
 				diary.PickDay(yesterday);
 				Assert.Equal("", diary.Page.Text);
 				diary.PickDay(DateTime.Today);
@@ -54,6 +55,7 @@ namespace MyDiary.Tests
 			using (Driver diary = new Driver("Jane"))
 			{
 				diary.Page.Text = "Went to the sea.";
+				diary.Page.Select(0, 4);
 				diary.Click(bob, "文件", "改换用户");
 				Assert.StartsWith("欢迎 Bob", diary.Book.Text);
 				Assert.Equal("", diary.Page.Text);

@@ -634,6 +634,7 @@ namespace MyDiary
 			{
 				hasEntry=false;
 			}
+			DiaryTextBox.SelectionLength=0;
 			showCharCount();
 			bTextChanged=false;
 		}
