@@ -33,6 +33,19 @@ namespace MyDiary.Tests
 		}
 
 		[Fact]
+		public void CopyKeyIsLeftToThePage()
+		{
+			using (Driver diary = new Driver("Jane"))
+			{
+				object[] key = { Message.Create(diary.Page.Handle, 0x100, (IntPtr)Keys.C, IntPtr.Zero), Keys.Control | Keys.C };
+				bool taken = true;
+				diary.Run(() => taken = (bool)typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(diary.Page, key), form => form.Close());
+				Assert.False(taken);
+			}
+		}
+
+		[Fact]
 		public void PasteDeleteAndSelectAllWorkOnThePage()
 		{
 			using (Driver diary = new Driver("Jane"))

@@ -380,7 +380,7 @@ namespace MyDiary
 			// menColor
 			// 
 			this.menColor.Index = 1;
-			this.menColor.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
+			this.menColor.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftC;
 			this.menColor.Text = "颜色";
 			this.menColor.Click += new System.EventHandler(this.Color_Click);
 			// 
