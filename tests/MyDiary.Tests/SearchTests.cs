@@ -38,6 +38,10 @@ namespace MyDiary.Tests
 				diary.Click(Search("rain", "", false, true, false), "编辑", "寻找和代替", "寻找");
 				Assert.Equal(14, diary.Page.SelectionStart);
 				Assert.Equal("rain", diary.Page.SelectedText);
+				diary.Click(Search("rain", "", false, true, false), "编辑", "寻找和代替", "寻找");
+				Assert.Equal(29, diary.Page.SelectionStart);
+				diary.Click(Search("rain", "", false, false, true), "编辑", "寻找和代替", "寻找");
+				Assert.Equal(14, diary.Page.SelectionStart);
 				Assert.Empty(diary.Messages);
 			}
 		}

@@ -1010,7 +1010,7 @@ namespace MyDiary
 
 			if(bSearchDown)
 			{
-				num1=DiaryTextBox.SelectionStart;
+				num1=DiaryTextBox.SelectionStart+DiaryTextBox.SelectionLength;
 				num2=DiaryTextBox.Text.Length;
 			}
 			else
@@ -1018,7 +1018,7 @@ namespace MyDiary
 				num1=0;
 				num2=DiaryTextBox.SelectionStart;
 			}
-			if(!DiaryTextBox.SelectedText.Equals(""))
+			if(!DiaryTextBox.SelectedText.Equals("") && !DiaryTextBox.SelectedText.Equals(sSearchStr))
 			{
 				num2=DiaryTextBox.SelectionLength;
 				num1=DiaryTextBox.SelectionStart;
