@@ -33,6 +33,24 @@ namespace MyDiary.Tests
 		}
 
 		[Fact]
+		public void ToolbarWorksOnASelectionOfSeveralFonts()
+		{
+			using (Driver diary = new Driver("Jane"))
+			{
+				ToolBar tools = (ToolBar)diary.Book.Controls["toolBar1"];
+				diary.Page.Text = "Went to the sea.";
+				diary.Page.Select(0, 4);
+				ClickTool(diary, 0);
+				diary.Page.Select(0, 15);
+				Assert.Null(diary.Page.SelectionFont);
+				ClickTool(diary, 4);
+				Assert.Equal(HorizontalAlignment.Center, diary.Page.SelectionAlignment);
+				Assert.False(tools.Buttons[0].Pushed);
+				ClickTool(diary, 0);
+			}
+		}
+
+		[Fact]
 		public void CopyKeyIsLeftToThePage()
 		{
 			using (Driver diary = new Driver("Jane"))

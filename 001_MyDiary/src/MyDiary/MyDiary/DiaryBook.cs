@@ -1130,9 +1130,9 @@ namespace MyDiary
 		{
 			Font font=DiaryTextBox.SelectionFont;
 			
-			toolBar1.Buttons[0].Pushed=font.Bold;
-			toolBar1.Buttons[1].Pushed=font.Underline;
-			toolBar1.Buttons[2].Pushed=font.Italic;
+			toolBar1.Buttons[0].Pushed=font!=null && font.Bold;
+			toolBar1.Buttons[1].Pushed=font!=null && font.Underline;
+			toolBar1.Buttons[2].Pushed=font!=null && font.Italic;
 			toolBar1.Buttons[3].Pushed=(DiaryTextBox.SelectionAlignment == HorizontalAlignment.Left);
 			toolBar1.Buttons[4].Pushed=((DiaryTextBox.SelectionAlignment & HorizontalAlignment.Center)!=0);
 			toolBar1.Buttons[5].Pushed=((DiaryTextBox.SelectionAlignment & HorizontalAlignment.Right)!=0);
@@ -1145,16 +1145,19 @@ namespace MyDiary
 			switch (toolBar1.Buttons.IndexOf(e.Button))
 			{     
 				case 0 :
-					DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-						DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Bold);
+					if(DiaryTextBox.SelectionFont!=null)
+						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
+							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Bold);
 					break;
 				case 1 :
-					DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-						DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Underline);
+					if(DiaryTextBox.SelectionFont!=null)
+						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
+							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Underline);
 					break;
 				case 2 :
-					DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-						DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Italic);
+					if(DiaryTextBox.SelectionFont!=null)
+						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
+							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Italic);
 					break;
 				case 3 :
 					DiaryTextBox.SelectionAlignment = HorizontalAlignment.Left;
