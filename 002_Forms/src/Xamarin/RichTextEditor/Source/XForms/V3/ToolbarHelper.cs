@@ -428,6 +428,7 @@ namespace Syncfusion.XForms.RichTextEditor
 
         private void EditHyperlinkButton_Clicked(object sender, EventArgs e)
         {
+            InitializeHyperlinkLayout();
             HyperlinkLayout.PopupView.HeaderTitle = "Edit Link";
             HyperlinkLayout.PopupView.DeclineButtonText = "UPDATE";
             HyperLinkUrlEntry.Text = richTextEditor.URLString;
@@ -548,11 +549,16 @@ namespace Syncfusion.XForms.RichTextEditor
         {
             if (Device.RuntimePlatform == "UWP")
             {
-                FontColorGrid.IsVisible = false;
-                BackColorGrid.IsVisible = false;
-                this.fontSizeCombobox.ComboBox.IsDropDownOpen = false;
-                this.fontStylecombobox.ComboBox.IsDropDownOpen = false;
-                this.alignmentCombobox.ComboBox.IsDropDownOpen = false;
+                if (FontColorGrid != null)
+                    FontColorGrid.IsVisible = false;
+                if (BackColorGrid != null)
+                    BackColorGrid.IsVisible = false;
+                if (this.fontSizeCombobox != null)
+                    this.fontSizeCombobox.ComboBox.IsDropDownOpen = false;
+                if (this.fontStylecombobox != null)
+                    this.fontStylecombobox.ComboBox.IsDropDownOpen = false;
+                if (this.alignmentCombobox != null)
+                    this.alignmentCombobox.ComboBox.IsDropDownOpen = false;
             }
         }
 
