@@ -859,7 +859,7 @@ namespace Syncfusion.XForms.RichTextEditor
                 var fontPath = newValue as string;
                 var fontName = newValue as string;
                 fontName = fontName.Trim();
-                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None))
+                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None) && FontDataStarts.Any(start => fontName.StartsWith(start, StringComparison.Ordinal)))
                 {
                     rte.DefaultBase64string = "data:font/ttf;base64," + fontName;
                     rte.UpdateDefaultFont(rte.DefaultBase64FontName, rte.DefaultBase64string);
@@ -900,7 +900,7 @@ namespace Syncfusion.XForms.RichTextEditor
                 var fontPath = newValue as string;
                 var fontName = newValue as string;
                 fontName = fontName.Trim();
-                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None))
+                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None) && FontDataStarts.Any(start => fontName.StartsWith(start, StringComparison.Ordinal)))
                 {
                     rte.PlaceHolderBase64String = "data:font/ttf;base64," + fontName;
                     rte.UpdatePlaceHolderFont(rte.DefaultBase64FontName, rte.PlaceHolderBase64String);

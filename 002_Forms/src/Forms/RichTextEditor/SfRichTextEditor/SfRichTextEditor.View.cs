@@ -16,6 +16,11 @@ namespace Syncfusion.XForms.RichTextEditor
 
         private int defaultFontCount = 0;
 
+        /// <summary>
+        /// Base64 of the first bytes of a TrueType or OpenType font: 0x00010000, "OTTO", "true" or "ttcf".
+        /// </summary>
+        private static readonly string[] FontDataStarts = { "AAEAA", "T1RUT", "dHJ1Z", "dHRjZ" };
+
         internal Xamarin.Forms.EffectiveFlowDirection EffectiveFlowDirection;
 
         private SfToolbarContainer toolbarContainer;
