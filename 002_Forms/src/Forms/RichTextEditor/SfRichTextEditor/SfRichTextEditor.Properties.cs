@@ -936,8 +936,7 @@ namespace Syncfusion.XForms.RichTextEditor
 
         internal void SetPlaceHolderFont(string placeHolderFont)
         {
-            this.DefaultFontName = this.RemoveSpecialChars(placeHolderFont);
-            this.SetPlaceHolderFontFamily(this.DefaultFontName, GetStream(placeHolderFont));
+            this.SetPlaceHolderFontFamily(this.RemoveSpecialChars(placeHolderFont), GetStream(placeHolderFont));
         }
 
         internal string RemoveSpecialChars(string stringPath)

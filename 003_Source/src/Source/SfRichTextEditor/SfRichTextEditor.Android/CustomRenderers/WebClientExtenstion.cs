@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Security;
 using System.Text;
 using Android.OS;
@@ -62,9 +63,9 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 				view.EvaluateJavascript("javascript: setBackgroundColor('" + resultBackGround + "')", null);
 				view.EvaluateJavascript("javascript: placeHolder('" + EscapeJavaScriptString(this.formWebView.SfRichTextEditor.PlaceHolder) + "')", null);
 				view.EvaluateJavascript("javascript: setDefaultFontColor('" + fontColor + "')", null);
-				view.EvaluateJavascript("javascript: setDefaultFontSize('" + this.formWebView.SfRichTextEditor.DefaultFontSize + "')", null);
+				view.EvaluateJavascript("javascript: setDefaultFontSize('" + this.formWebView.SfRichTextEditor.DefaultFontSize.ToString(CultureInfo.InvariantCulture) + "')", null);
 				view.EvaluateJavascript("javascript: setPlaceHolderfontColor('" + this.formWebView.SfRichTextEditor.GetHexString(this.formWebView.SfRichTextEditor.PlaceHolderFontColor) + "')", null);
-				view.EvaluateJavascript("javascript: setPlaceHolderfontSize('" + this.formWebView.SfRichTextEditor.PlaceHolderFontSize + "')", null);
+				view.EvaluateJavascript("javascript: setPlaceHolderfontSize('" + this.formWebView.SfRichTextEditor.PlaceHolderFontSize.ToString(CultureInfo.InvariantCulture) + "')", null);
 
 				var placeHolderBase64String = formWebView.SfRichTextEditor.PlaceHolderBase64String;
 				var placeHolderFontFamily = formWebView.SfRichTextEditor.PlaceHolderFontFamily;
@@ -79,7 +80,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 				{
 					if(placeHolderFontFamily.Contains(".ttf") || placeHolderFontFamily.Contains(".TTF")) 
                     {
-						var fontName = formWebView.SfRichTextEditor.DefaultFontName; 
+						var fontName = formWebView.SfRichTextEditor.RemoveSpecialChars(placeHolderFontFamily);
                         view.EvaluateJavascript("javascript: setFontFace('" + EscapeJavaScriptString(fontName) + "','" + EscapeJavaScriptString(formWebView.SfRichTextEditor.PlaceHolerFontString) + "')", null);
                         view.EvaluateJavascript("javascript: setPlaceHolderfontFamily('" + EscapeJavaScriptString(fontName) + "')", null);
                     }
@@ -92,7 +93,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 				if (this.formWebView.SfRichTextEditor.Padding != new Thickness(16))
 				{
 					var padding = this.formWebView.SfRichTextEditor.Padding;
-					view.EvaluateJavascript("javascript: setPadding( '" + padding.Left + "px' ,'" + padding.Top + "px' ,'" + padding.Right + "px' ,'" + padding.Bottom + "px' )", null);
+					view.EvaluateJavascript("javascript: setPadding( '" + padding.Left.ToString(CultureInfo.InvariantCulture) + "px' ,'" + padding.Top.ToString(CultureInfo.InvariantCulture) + "px' ,'" + padding.Right.ToString(CultureInfo.InvariantCulture) + "px' ,'" + padding.Bottom.ToString(CultureInfo.InvariantCulture) + "px' )", null);
 				}
 				if(this.formWebView.SfRichTextEditor.EffectiveFlowDirection == EffectiveFlowDirection.RightToLeft)
 				{

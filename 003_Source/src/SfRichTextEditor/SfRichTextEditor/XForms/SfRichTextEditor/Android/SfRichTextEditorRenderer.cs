@@ -403,7 +403,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         /// <param name="size"></param>
         public void SetPlaceHolderFontSize(object nativeObject, double size)
         {
-            (nativeObject as WebView).EvaluateJavascript("javascript: setPlaceHolderfontSize('" + size + "')",null);
+            (nativeObject as WebView).EvaluateJavascript("javascript: setPlaceHolderfontSize('" + size.ToString(CultureInfo.InvariantCulture) + "')",null);
         }
         /// <summary>
         /// This method is used to undo the Formats that are applied to the text.
@@ -546,7 +546,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 
         public void SetContentPadding(object nativeObject, Thickness thickness)
         {
-            (nativeObject as WebView).EvaluateJavascript("javascript: setPadding( '" + thickness.Left + "px' ,'" + thickness.Top + "px' ,'" + thickness.Right + "px' ,'" + thickness.Bottom + "px' )", null);
+            (nativeObject as WebView).EvaluateJavascript("javascript: setPadding( '" + thickness.Left.ToString(CultureInfo.InvariantCulture) + "px' ,'" + thickness.Top.ToString(CultureInfo.InvariantCulture) + "px' ,'" + thickness.Right.ToString(CultureInfo.InvariantCulture) + "px' ,'" + thickness.Bottom.ToString(CultureInfo.InvariantCulture) + "px' )", null);
         }
 
         public void SetDefaultFontColor(object nativeObject, string fontColor)
@@ -556,7 +556,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 
         public void SetDefaultFontSize(object nativeObject, double fontSize)
         {
-            (nativeObject as WebView).EvaluateJavascript("javascript:setDefaultFontSize('" + fontSize + "')", null);
+            (nativeObject as WebView).EvaluateJavascript("javascript:setDefaultFontSize('" + fontSize.ToString(CultureInfo.InvariantCulture) + "')", null);
         }
 
         public void SetToolbarSettings(object nativeObject)
@@ -641,6 +641,12 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 
         protected override void OnElementChanged(ElementChangedEventArgs<SfRichTextEditorView> e)
         {
+            if (e.OldElement != null)
+            {
+                e.OldElement.SizeChanged -= FormWebView_SizeChanged;
+                if (Control != null)
+                    Control.Touch -= ControlTouch;
+            }
             if (e.NewElement == null)
                 return;
             base.OnElementChanged(e);
@@ -717,9 +723,12 @@ namespace Syncfusion.XForms.Android.RichTextEditor
                     layoutListener = null;
                 }
             }
+            if (FormWebView != null)
+                FormWebView.SizeChanged -= FormWebView_SizeChanged;
             base.Dispose(disposing);
             if (webView != null)
             {
+                webView.Touch -= ControlTouch;
                 (webView as Java.Lang.Object).Dispose();
                 if (FormWebView != null && FormWebView.NativeObject != null)
                     FormWebView.NativeObject = null;
