@@ -564,8 +564,8 @@ namespace MyDiary
 			this.Menu = this.mainMenu1;
 			this.Name = "DiaryBook";
 			this.Text = "My Diary, Jane Doe, October, 2004";
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.DiaryBook_Closing);
+			this.Load += new System.EventHandler(this.DiaryBook_Load);
 			((System.ComponentModel.ISupportInitialize)(this.trackBar1)).EndInit();
 			this.ResumeLayout(false);
 
@@ -615,11 +615,10 @@ namespace MyDiary
 				if(dr.Read())
 				{
 					byte[] fileBytes = new byte[Convert.ToInt32(dr.GetBytes(0, 0, null, 0, Int32.MaxValue))];
-					long startIndex = 0;
-					startIndex = dr.GetBytes(0, 0, fileBytes, 0, fileBytes.Length);
+					long bytesRead = dr.GetBytes(0, 0, fileBytes, 0, fileBytes.Length);
 					ASCIIEncoding anAscii = new ASCIIEncoding();
 
-					DiaryTextBox.Rtf = anAscii.GetString(fileBytes, 0, Convert.ToInt32(startIndex));
+					DiaryTextBox.Rtf = anAscii.GetString(fileBytes, 0, Convert.ToInt32(bytesRead));
 					hasEntry=true;
 				}
 				else
@@ -647,11 +646,11 @@ namespace MyDiary
 			DiaryTextBox.SaveFile("temp.rtf");
 			FileStream FStrm = new FileStream("temp.rtf",FileMode.Open,FileAccess.Read);
 
-			int imageDataLen = Convert.ToInt32(FStrm.Length);
-			byte[] btbinData = new byte[imageDataLen];
-			FStrm.Read(btbinData, 0, imageDataLen);
+			int rtfDataLen = Convert.ToInt32(FStrm.Length);
+			byte[] btbinData = new byte[rtfDataLen];
+			FStrm.Read(btbinData, 0, rtfDataLen);
 
-			OleDbParameter Param = new OleDbParameter("@Photo",OleDbType.Binary,btbinData.Length,ParameterDirection.Input, false, 0, 0,null ,DataRowVersion.Current, btbinData);
+			OleDbParameter Param = new OleDbParameter("@DiaryText",OleDbType.Binary,btbinData.Length,ParameterDirection.Input, false, 0, 0,null ,DataRowVersion.Current, btbinData);
 
 			string selDate = selectDate.ToShortDateString();
 			string userName = User_Name.ToLower();
@@ -660,7 +659,7 @@ namespace MyDiary
 			{
 				if(hasEntry==true)
 				{
-					string cmdText = "update diary set diary_text=@Photo where enter_date = '"+selDate+"' and user_name = @UserName";
+					string cmdText = "update diary set diary_text=@DiaryText where enter_date = '"+selDate+"' and user_name = @UserName";
 
 					OleDbCommand oleCmd = new OleDbCommand(cmdText, conn1);
 					oleCmd.Parameters.Add(Param);
@@ -671,7 +670,7 @@ namespace MyDiary
 				{
 					if(DiaryTextBox.Text.Length > 0)
 					{
-						string cmdText = "insert into diary(user_name,enter_date,diary_text) values (@UserName,'"+selDate+"', @Photo)";
+						string cmdText = "insert into diary(user_name,enter_date,diary_text) values (@UserName,'"+selDate+"', @DiaryText)";
 
 						OleDbCommand oleCmd = new OleDbCommand(cmdText, conn1);
 						oleCmd.Parameters.Add(new OleDbParameter("@UserName", userName));
@@ -763,7 +762,7 @@ namespace MyDiary
 				this.lblDay.Image=dayPic;
 		}
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void DiaryBook_Load(object sender, System.EventArgs e)
 		{
 			selectDate = Calendar.SelectionStart;
 			try
@@ -789,7 +788,7 @@ namespace MyDiary
 			DiaryTextBox.Focus();
 		}
 
-		private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void DiaryBook_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			saveText();  
 			conn1.Close();
@@ -1005,33 +1004,33 @@ namespace MyDiary
 			if(sSearchStr.Equals(""))
 				return;
 
-			int num1;
-			int num2;
+			int searchStart;
+			int searchLength;
 
 			if(bSearchDown)
 			{
-				num1=DiaryTextBox.SelectionStart+DiaryTextBox.SelectionLength;
-				num2=DiaryTextBox.Text.Length;
+				searchStart=DiaryTextBox.SelectionStart+DiaryTextBox.SelectionLength;
+				searchLength=DiaryTextBox.Text.Length;
 			}
 			else
 			{
-				num1=0;
-				num2=DiaryTextBox.SelectionStart;
+				searchStart=0;
+				searchLength=DiaryTextBox.SelectionStart;
 			}
 			if(!DiaryTextBox.SelectedText.Equals("") && !DiaryTextBox.SelectedText.Equals(sSearchStr))
 			{
-				num2=DiaryTextBox.SelectionLength;
-				num1=DiaryTextBox.SelectionStart;
+				searchLength=DiaryTextBox.SelectionLength;
+				searchStart=DiaryTextBox.SelectionStart;
 			}
 			RichTextBoxFinds richTextBoxFinds = RichTextBoxFinds.None;
 			if ( bMatchCase ) richTextBoxFinds |= RichTextBoxFinds.MatchCase;
 			if ( bWholeWord ) richTextBoxFinds |= RichTextBoxFinds.WholeWord;
 			if ( bReverse   ) richTextBoxFinds |= RichTextBoxFinds.Reverse;
 
-			int num3=DiaryTextBox.Find(sSearchStr,num1, num1 + num2, richTextBoxFinds);
-			if(num3 >= 0)
+			int foundAt=DiaryTextBox.Find(sSearchStr,searchStart, searchStart + searchLength, richTextBoxFinds);
+			if(foundAt >= 0)
 			{
-				DiaryTextBox.SelectionStart=num3;
+				DiaryTextBox.SelectionStart=foundAt;
 				DiaryTextBox.SelectionLength=sSearchStr.Length;
 			}
 			else
@@ -1053,46 +1052,46 @@ namespace MyDiary
 	
 			if(sSearchStr.Equals(""))
 				return;
-			int num1;
-			int num2;
+			int searchStart;
+			int searchLength;
 
 			if(bSearchDown)
 			{
-				num1=DiaryTextBox.SelectionStart;
-				num2=DiaryTextBox.Text.Length;
+				searchStart=DiaryTextBox.SelectionStart;
+				searchLength=DiaryTextBox.Text.Length;
 			}
 			else
 			{
-				num1=0;
-				num2=DiaryTextBox.SelectionStart;
+				searchStart=0;
+				searchLength=DiaryTextBox.SelectionStart;
 			}
 			if(!DiaryTextBox.SelectedText.Equals(""))
 			{
-				num2=DiaryTextBox.SelectionLength;
-				num1=DiaryTextBox.SelectionStart;
+				searchLength=DiaryTextBox.SelectionLength;
+				searchStart=DiaryTextBox.SelectionStart;
 			}
 			else if ( bReplaceAll )
 			{
-				num1=0;
-				num2=DiaryTextBox.Text.Length;
+				searchStart=0;
+				searchLength=DiaryTextBox.Text.Length;
 			}
 			RichTextBoxFinds richTextBoxFinds = RichTextBoxFinds.None;
 			if ( bMatchCase ) richTextBoxFinds |= RichTextBoxFinds.MatchCase;
 			if ( bWholeWord ) richTextBoxFinds |= RichTextBoxFinds.WholeWord;
 
-			int num4 = num1 + num2;
+			int searchEnd = searchStart + searchLength;
 
 			int replaceCount=0;
-			int num3=0;
-			while ( (num3=DiaryTextBox.Find(sSearchStr, num1, num4,richTextBoxFinds)) >=0 )			
+			int foundAt=0;
+			while ( (foundAt=DiaryTextBox.Find(sSearchStr, searchStart, searchEnd,richTextBoxFinds)) >=0 )			
 			{
-				DiaryTextBox.SelectionStart=num3;
+				DiaryTextBox.SelectionStart=foundAt;
 				DiaryTextBox.SelectionLength=sSearchStr.Length;				
 				DiaryTextBox.SelectedText=sReplaceStr;
-				DiaryTextBox.SelectionStart=num3;
+				DiaryTextBox.SelectionStart=foundAt;
 				DiaryTextBox.SelectionLength=sReplaceStr.Length;	
-				num4   = num4 + sReplaceStr.Length - sSearchStr.Length;
-				num1 = num3 + sReplaceStr.Length;
+				searchEnd   = searchEnd + sReplaceStr.Length - sSearchStr.Length;
+				searchStart = foundAt + sReplaceStr.Length;
 				replaceCount++;
 				if(!bReplaceAll)
 					break;
@@ -1121,7 +1120,7 @@ namespace MyDiary
 		{
 			try
 			{				
-				DiaryTextBox.SelectionFont=new Font(DiaryTextBox.SelectionFont.Name,(float)Int32.Parse(this.cbbFontSize.Text));
+				DiaryTextBox.SelectionFont=new Font(DiaryTextBox.SelectionFont.Name,Int32.Parse(this.cbbFontSize.Text));
 			}
 			catch {}
 		}
