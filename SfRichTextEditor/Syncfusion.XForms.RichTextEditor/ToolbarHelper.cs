@@ -452,16 +452,16 @@ namespace Syncfusion.XForms.RichTextEditor
             richTextEditor.RemoveHyperlink();
         }
 
-        private void CreateHyperlinkButton(SfToolbarItem childAlignment)
+        private void CreateHyperlinkButton(SfToolbarItem hyperlinkItem)
         {
-            childAlignment.Button.BackgroundColor = richTextEditor.ToolbarSettings.BackgroundColor;
-            childAlignment.Button.TextColor = richTextEditor.ToolbarSettings.TextColor;
-            childAlignment.Button.FontFamily = this.Font;
-            childAlignment.Button.FontSize = 18;
+            hyperlinkItem.Button.BackgroundColor = richTextEditor.ToolbarSettings.BackgroundColor;
+            hyperlinkItem.Button.TextColor = richTextEditor.ToolbarSettings.TextColor;
+            hyperlinkItem.Button.FontFamily = this.Font;
+            hyperlinkItem.Button.FontSize = 18;
             if(Device.RuntimePlatform=="UWP")
             {
-                childAlignment.Button.Padding = new Thickness(10, 10, 10, 10);
-                childAlignment.Button.VerticalOptions = LayoutOptions.FillAndExpand;
+                hyperlinkItem.Button.Padding = new Thickness(10, 10, 10, 10);
+                hyperlinkItem.Button.VerticalOptions = LayoutOptions.FillAndExpand;
             }
         }
 
@@ -616,8 +616,7 @@ namespace Syncfusion.XForms.RichTextEditor
 
         private bool CanCreateToolbarItem(ToolbarOptions existOptions, ToolbarOptions userOptions)
         {
-            var can = ((userOptions & existOptions) != 0) || (userOptions == ToolbarOptions.All);
-            return can;
+            return ((userOptions & existOptions) != 0) || (userOptions == ToolbarOptions.All);
         }
 
         private List<string> InitializeHeadingStyle()
@@ -943,8 +942,7 @@ namespace Syncfusion.XForms.RichTextEditor
 
         private void ImageSourceCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var action = e.Action;
-            switch (action)
+            switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
                     richTextEditor.InsertImage(e.NewItems[0] as ImageSource);
@@ -1156,13 +1154,13 @@ namespace Syncfusion.XForms.RichTextEditor
                 button.IsCheckable = true;
                 VisualStateGroupList visualStateGroupList = new VisualStateGroupList();
                 VisualStateGroup visualGroup = new VisualStateGroup();
-                VisualState checkedState = new VisualState() { Name = "Unchecked" };
-                checkedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, Value = richTextEditor.ToolbarSettings.BackgroundColor });
-                VisualState uncheckedState = new VisualState() { Name = "Checked" };
-                uncheckedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, Value = TOGGLE_COLOR });
-                uncheckedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.PressedBackgroundColorProperty, Value = TOGGLE_COLOR });
-                visualGroup.States.Add(uncheckedState);
+                VisualState uncheckedState = new VisualState() { Name = "Unchecked" };
+                uncheckedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, Value = richTextEditor.ToolbarSettings.BackgroundColor });
+                VisualState checkedState = new VisualState() { Name = "Checked" };
+                checkedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.BackgroundColorProperty, Value = TOGGLE_COLOR });
+                checkedState.Setters.Add(new Setter() { Property = Syncfusion.XForms.Buttons.SfButton.PressedBackgroundColorProperty, Value = TOGGLE_COLOR });
                 visualGroup.States.Add(checkedState);
+                visualGroup.States.Add(uncheckedState);
                 visualStateGroupList.Add(visualGroup);
                 VisualStateManager.SetVisualStateGroups(button, visualStateGroupList);
                 if (richTextEditor.ReadOnly)
@@ -1914,7 +1912,6 @@ namespace Syncfusion.XForms.RichTextEditor
             int red = (int)(color.R * 255);
             int green = (int)(color.G * 255);
             int blue = (int)(color.B * 255);
-            int alpha = (int)(color.A * 255);
             return string.Format("#{0:X2}{1:X2}{2:X2}", red, green, blue);
         }
 
@@ -1927,35 +1924,34 @@ namespace Syncfusion.XForms.RichTextEditor
                     var colorItem = item as SfButtonItemExt;
                     if (colorItem != null)
                     {
-                        var colorItemExt = colorItem;
-                        if (colorItemExt.Name != "default")
+                        if (colorItem.Name != "default")
                         {
-                            if (colorItemExt.BackgroundColor.Equals(borderColor))
+                            if (colorItem.BackgroundColor.Equals(borderColor))
                             {
-                                colorItemExt.Button.BorderWidth = 1;
+                                colorItem.Button.BorderWidth = 1;
                                 if (richTextEditor.IsThemeApplied)
                                 {
-                                    colorItemExt.Button.BorderColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
-                                    colorItemExt.Border.BorderColor = richTextEditor.ToolbarSettings.ColorButtonSelectionColor;
+                                    colorItem.Button.BorderColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
+                                    colorItem.Border.BorderColor = richTextEditor.ToolbarSettings.ColorButtonSelectionColor;
                                 }
                                 else
                                 {
-                                    colorItemExt.Button.BorderColor = Color.White;
-                                    colorItemExt.Border.BorderColor = Color.FromHex("#046EE4");
+                                    colorItem.Button.BorderColor = Color.White;
+                                    colorItem.Border.BorderColor = Color.FromHex("#046EE4");
                                 }
                             }
                             else
                             {
                                 if (richTextEditor.IsThemeApplied)
                                 {
-                                    colorItemExt.Button.BorderColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
-                                    colorItemExt.Border.BackgroundColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
+                                    colorItem.Button.BorderColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
+                                    colorItem.Border.BackgroundColor = richTextEditor.ToolbarSettings.ToolbarBackgroundColor;
                                 }
                                 else
                                 {
-                                    colorItemExt.Button.BorderColor = Color.FromHex("#CDCDCD");
+                                    colorItem.Button.BorderColor = Color.FromHex("#CDCDCD");
                                 }
-                                colorItemExt.Border.BorderColor = Color.Transparent;
+                                colorItem.Border.BorderColor = Color.Transparent;
                             }
                         }
                     }
@@ -2306,8 +2302,7 @@ namespace Syncfusion.XForms.RichTextEditor
             {
                 if (!(string.IsNullOrEmpty(status.formats)))
                 {
-                    var commandName = status.formats;
-                    switch (commandName)
+                    switch (status.formats)
                     {
                         case "p":
                             if (Device.RuntimePlatform != Device.UWP)
@@ -2430,8 +2425,7 @@ namespace Syncfusion.XForms.RichTextEditor
             {
                 if (!(string.IsNullOrEmpty(status.alignments)))
                 {
-                    var commandName = status.alignments;
-                    switch (commandName)
+                    switch (status.alignments)
                     {
                         case "justifyleft":
                             if (Device.RuntimePlatform != Device.UWP)
