@@ -81,7 +81,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 					if(placeHolderFontFamily.Contains(".ttf") || placeHolderFontFamily.Contains(".TTF")) 
                     {
 						var fontName = formWebView.SfRichTextEditor.RemoveSpecialChars(placeHolderFontFamily);
-                        view.EvaluateJavascript("javascript: setFontFace('" + EscapeJavaScriptString(fontName) + "','" + EscapeJavaScriptString(formWebView.SfRichTextEditor.PlaceHolerFontString) + "')", null);
+                        view.EvaluateJavascript("javascript: setFontFace('" + EscapeJavaScriptString(fontName) + "','" + EscapeJavaScriptString(formWebView.SfRichTextEditor.PlaceHolderFontString) + "')", null);
                         view.EvaluateJavascript("javascript: setPlaceHolderfontFamily('" + EscapeJavaScriptString(fontName) + "')", null);
                     }
                     else

@@ -544,7 +544,7 @@ namespace Syncfusion.XForms.RichTextEditor
 
         internal string DefaultBase64string { get; set; }
 
-        internal string PlaceHolerFontString { get; set; }
+        internal string PlaceHolderFontString { get; set; }
 
         internal string PlaceHolderBase64String { get; set; }
 

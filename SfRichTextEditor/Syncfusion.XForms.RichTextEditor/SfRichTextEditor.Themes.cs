@@ -145,7 +145,7 @@ namespace Syncfusion.XForms.RichTextEditor
             }
             else
             {
-                this.PlaceHolerFontString = fontString;
+                this.PlaceHolderFontString = fontString;
             }
         }
 
