@@ -49,7 +49,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
             {
                 this.defaultColor = richTextEditor.ToolbarSettings.TextColor.ToAndroid();
                 this.focusColor = richTextEditor.ToolbarSettings.ColorButtonSelectionColor.ToAndroid();
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     Control.BackgroundTintList = ColorStateList.ValueOf(this.defaultColor);
                 }
@@ -82,7 +82,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         {
             if (customEntry != null && richTextEditor != null && richTextEditor.IsThemeApplied)
             {
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     Control.BackgroundTintList = ColorStateList.ValueOf(this.defaultColor);
                 }
@@ -103,7 +103,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         {
             if (customEntry != null && richTextEditor != null && richTextEditor.IsThemeApplied)
             {
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     Control.BackgroundTintList = ColorStateList.ValueOf(this.focusColor);
                 }

@@ -30,10 +30,10 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         {
             if (hybridWebViewRenderer != null && hybridWebViewRenderer.TryGetTarget(out var hybridRenderer))
             {
-                using (var xmlResponse = new MemoryStream(Encoding.Unicode.GetBytes(data)))
+                using (var jsonResponse = new MemoryStream(Encoding.Unicode.GetBytes(data)))
                 {
                     var ser = new DataContractJsonSerializer(typeof(SfToolbarStatus));
-                    var toolbarStatus = (SfToolbarStatus)ser.ReadObject(xmlResponse);
+                    var toolbarStatus = (SfToolbarStatus)ser.ReadObject(jsonResponse);
                     hybridRenderer.FormWebView.SfRichTextEditor.ToolbarHelper.UpdateToolbar(toolbarStatus);
                 }
             }
@@ -54,7 +54,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 
         [JavascriptInterface]
         [Export("invokeHtmlText")]
-        public void InvokeHmtlText(string data)
+        public void InvokeHtmlText(string data)
         {
             if (hybridWebViewRenderer != null && hybridWebViewRenderer.TryGetTarget(out var hybridRenderer) && hybridRenderer.Control != null && hybridRenderer.Control.Runnable != null && hybridRenderer.Control.Handle != System.IntPtr.Zero)
             {
@@ -101,10 +101,10 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         {
             if (hybridWebViewRenderer != null && hybridWebViewRenderer.TryGetTarget(out var hybridRenderer))
             {
-                using (var xmlResponse = new MemoryStream(Encoding.Unicode.GetBytes(data)))
+                using (var jsonResponse = new MemoryStream(Encoding.Unicode.GetBytes(data)))
                 {
                     var ser = new DataContractJsonSerializer(typeof(SfToolbarStatus));
-                    var toolbarStatus = (SfToolbarStatus)ser.ReadObject(xmlResponse);
+                    var toolbarStatus = (SfToolbarStatus)ser.ReadObject(jsonResponse);
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         var richTextEditor = hybridRenderer.FormWebView.SfRichTextEditor;

@@ -88,9 +88,9 @@ namespace Syncfusion.XForms.Android.RichTextEditor
     {
         private SfRichTextEditorRendererExt richTextRender;
 
-        internal PostRunnable (SfRichTextEditorRendererExt richTextReader)
+        internal PostRunnable (SfRichTextEditorRendererExt richTextRender)
         {
-            richTextRender = richTextReader;
+            this.richTextRender = richTextRender;
         }
 
         public void Run()
@@ -187,9 +187,9 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         {
             if(nativeObject != null)
             {
-                WebView view = (nativeObject as WebView);
+                WebView view = nativeObject as WebView;
 
-                view.Post(new ScriptRunnable(nativeObject as WebView,string.Format("javascript: load(`{0}`)",EscapeScriptString(data))));
+                view.Post(new ScriptRunnable(view,string.Format("javascript: load(`{0}`)",EscapeScriptString(data))));
             }
         }
         /// <summary>
@@ -729,7 +729,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
             if (webView != null)
             {
                 webView.Touch -= ControlTouch;
-                (webView as Java.Lang.Object).Dispose();
+                webView.Dispose();
                 if (FormWebView != null && FormWebView.NativeObject != null)
                     FormWebView.NativeObject = null;
             }
@@ -808,21 +808,20 @@ namespace Syncfusion.XForms.Android.RichTextEditor
                 if (RootView != null && richTextEditor.AutoSize == AutoSizeOption.Height)
                 {
                     RootView.GetWindowVisibleDisplayFrame(rect);
-                    var id = RootView.Resources.GetIdentifier("navigation_bar_height", "dimen", "android");
+                    var navBarId = RootView.Resources.GetIdentifier("navigation_bar_height", "dimen", "android");
                     var statusBarId = RootView.Resources.GetIdentifier("status_bar_height", "dimen", "android");
                     int navBarHeight = 0;
                     int statusBarHeight = 0;
-                    if (id > 0)
+                    if (navBarId > 0)
                     {
-                        navBarHeight = RootView.Resources.GetDimensionPixelSize(id);
+                        navBarHeight = RootView.Resources.GetDimensionPixelSize(navBarId);
                         statusBarHeight = RootView.Resources.GetDimensionPixelSize(statusBarId);
                     }
-                    var num = RootView.Resources.DisplayMetrics.HeightPixels;
                     var rootviewHeight = RootView.RootView.Height;
-                    double toolbarHieght=0;
+                    double toolbarHeight=0;
                     if (richTextEditor.ShowToolbar)
-                        toolbarHieght = richTextEditor.toolbarHeight;
-                    var heightDifference = (rootviewHeight != rect.Bottom && rootviewHeight != rect.Bottom + navBarHeight) ? ((rect.Bottom - statusBarHeight) / RootView.Resources.DisplayMetrics.Density) + toolbarHieght : 0;
+                        toolbarHeight = richTextEditor.toolbarHeight;
+                    var heightDifference = (rootviewHeight != rect.Bottom && rootviewHeight != rect.Bottom + navBarHeight) ? ((rect.Bottom - statusBarHeight) / RootView.Resources.DisplayMetrics.Density) + toolbarHeight : 0;
                     if (heightDifference > 0)
                     {
                         if (richTextEditor.MaximumHeightRequest > heightDifference)
