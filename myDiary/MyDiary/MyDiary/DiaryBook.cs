@@ -1139,24 +1139,25 @@ namespace MyDiary
 			toolBar1.Buttons[9].Pushed=false;
 		}
 
+		private void toggleFontStyle(FontStyle style)
+		{
+			if(DiaryTextBox.SelectionFont!=null)
+				DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
+					DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ style);
+		}
+
 		private void toolBar1_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
 			switch (toolBar1.Buttons.IndexOf(e.Button))
 			{     
 				case 0 :
-					if(DiaryTextBox.SelectionFont!=null)
-						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Bold);
+					toggleFontStyle(FontStyle.Bold);
 					break;
 				case 1 :
-					if(DiaryTextBox.SelectionFont!=null)
-						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Underline);
+					toggleFontStyle(FontStyle.Underline);
 					break;
 				case 2 :
-					if(DiaryTextBox.SelectionFont!=null)
-						DiaryTextBox.SelectionFont = new Font(DiaryTextBox.SelectionFont.Name,
-							DiaryTextBox.SelectionFont.Size, DiaryTextBox.SelectionFont.Style ^ FontStyle.Italic);
+					toggleFontStyle(FontStyle.Italic);
 					break;
 				case 3 :
 					DiaryTextBox.SelectionAlignment = HorizontalAlignment.Left;
