@@ -859,7 +859,7 @@ namespace Syncfusion.XForms.RichTextEditor
                 var fontPath = newValue as string;
                 var fontName = newValue as string;
                 fontName = fontName.Trim();
-                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None) && FontDataStarts.Any(start => fontName.StartsWith(start, StringComparison.Ordinal)))
+                if (IsBase64FontData(fontName))
                 {
                     rte.DefaultBase64string = "data:font/ttf;base64," + fontName;
                     rte.UpdateDefaultFont(rte.DefaultBase64FontName, rte.DefaultBase64string);
@@ -900,7 +900,7 @@ namespace Syncfusion.XForms.RichTextEditor
                 var fontPath = newValue as string;
                 var fontName = newValue as string;
                 fontName = fontName.Trim();
-                if (fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None) && FontDataStarts.Any(start => fontName.StartsWith(start, StringComparison.Ordinal)))
+                if (IsBase64FontData(fontName))
                 {
                     rte.PlaceHolderBase64String = "data:font/ttf;base64," + fontName;
                     rte.UpdatePlaceHolderFont(rte.DefaultBase64FontName, rte.PlaceHolderBase64String);
@@ -926,6 +926,14 @@ namespace Syncfusion.XForms.RichTextEditor
         {
             var rte = bindable as SfRichTextEditor;
             rte.SetPlaceHolderFontSize((double)newValue);
+        }
+
+        /// <summary>
+        /// Tells whether the value is a font's data in base64, rather than a font's name or file.
+        /// </summary>
+        private static bool IsBase64FontData(string fontName)
+        {
+            return fontName.Length % 4 == 0 && Regex.IsMatch(fontName, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None) && FontDataStarts.Any(start => fontName.StartsWith(start, StringComparison.Ordinal));
         }
 
         internal void SetFontFamily(string defaultFont)
