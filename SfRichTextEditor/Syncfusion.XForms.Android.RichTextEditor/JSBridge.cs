@@ -143,7 +143,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     var richTextEditor = hybridRenderer.FormWebView.SfRichTextEditor;
-                    var contentHeight = System.Convert.ToDouble(data);
+                    var contentHeight = System.Convert.ToDouble(data, System.Globalization.CultureInfo.InvariantCulture);
                     richTextEditor.ContentHeight = contentHeight;
                     if (richTextEditor.HaveMinimumHeight && richTextEditor.AutoSize == AutoSizeOption.Enabled)
                     {

@@ -361,7 +361,7 @@ namespace Syncfusion.XForms.Android.RichTextEditor
         public void Unfocus(object nativeObject)
         {
             WebView webview = nativeObject as WebView;
-            ((webview.Context.GetSystemService(Context.InputMethodService)) as InputMethodManager).ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.None);
+            ((webview.Context.GetSystemService(Context.InputMethodService)) as InputMethodManager).HideSoftInputFromWindow(webview.WindowToken, HideSoftInputFlags.None);
             webview.EvaluateJavascript("javascript: unFocus()",null);
         }
         /// <summary>
@@ -621,7 +621,9 @@ namespace Syncfusion.XForms.Android.RichTextEditor
 
             webView.AddJavascriptInterface(new JSBridge(), "jsBridge");
 
-            string data = new StreamReader(OpenResource("Syncfusion.XForms.Android.RichTextEditor.Resources.richtexteditor.html")).ReadToEnd();
+            string data;
+            using (StreamReader reader = new StreamReader(OpenResource("Syncfusion.XForms.Android.RichTextEditor.Resources.richtexteditor.html")))
+                data = reader.ReadToEnd();
 
             webView.LoadDataWithBaseURL("file:///android_asset/", data, "text/html", null, null);
 
@@ -670,7 +672,9 @@ namespace Syncfusion.XForms.Android.RichTextEditor
             {
                 FormWebView.NativeObject = Control;
 
-                string data = new StreamReader(OpenResource(FormWebView.Uri)).ReadToEnd();
+                string data;
+                using (StreamReader reader = new StreamReader(OpenResource(FormWebView.Uri)))
+                    data = reader.ReadToEnd();
 
                 Control.Settings.JavaScriptEnabled = true;
 
