@@ -106,7 +106,7 @@ namespace Syncfusion.XForms.RichTextEditor
         /// <remarks>
         /// To set the background color for <see cref="SfRichTextEditor"/>, use this property.
         /// </remarks>
-        public static new readonly BindableProperty BackgroundColorProperty = BindableProperty.Create(nameof(BackgroundColor), typeof(Color), typeof(SfRichTextEditor), Color.FromRgba(255, 255, 255, 1), BindingMode.OneWay, null, OnBackgroundColorPropertyChanged);
+        public static new readonly BindableProperty BackgroundColorProperty = BindableProperty.Create(nameof(BackgroundColor), typeof(Color), typeof(SfRichTextEditor), Color.FromRgba(255, 255, 255, 255), BindingMode.OneWay, null, OnBackgroundColorPropertyChanged);
 
         /// <summary>
         /// Identifies the <see cref="MaximumHeightRequest"/> bindable property.

@@ -290,15 +290,15 @@ namespace Syncfusion.XForms.RichTextEditor
             if (!string.IsNullOrEmpty(input))
             {
                 bool isContainsPattern = false;
-                if (input.Contains("\n\r"))
-                {
-                    input = input.Replace("\n\r", "<br><br>");
-                    isContainsPattern = true;
-                }
-
                 if (input.Contains("\r\n"))
                 {
                     input = input.Replace("\r\n", "<br>");
+                    isContainsPattern = true;
+                }
+
+                if (input.Contains("\n\r"))
+                {
+                    input = input.Replace("\n\r", "<br><br>");
                     isContainsPattern = true;
                 }
 

@@ -817,7 +817,7 @@ namespace Syncfusion.XForms.RichTextEditor
             fontFamilyButton.GroupName = "FontFamily";
             this.CreatePickerButtonStyle(fontFamilyButton);
             AutomationProperties.SetIsInAccessibleTree(fontFamilyButton.Button, true);
-            this.fontFamilyButton.Button.AutomationId = RTEResources.Sfrte_fontstylebutton;
+            this.fontFamilyButton.Button.AutomationId = "FontFamily";
             fontFamilyButton.Clicked += FontFamilyButton_Clicked;
             if (this.richTextEditor.EffectiveFlowDirection != EffectiveFlowDirection.RightToLeft)
             {

@@ -37,7 +37,7 @@ namespace Syncfusion.XForms.RichTextEditor
         /// <summary>
         /// Identifies the <see cref="PopupBorderColor"/> dependency property.
         /// </summary>
-        internal static readonly BindableProperty PopupBorderColorProperty = BindableProperty.Create("ToolbarLineSeparatorColor", typeof(Color), typeof(ToolbarSettings), Color.LightGray, BindingMode.OneWay, null, OnPopupBorderColorChanged, null, null);
+        internal static readonly BindableProperty PopupBorderColorProperty = BindableProperty.Create("PopupBorderColor", typeof(Color), typeof(ToolbarSettings), Color.LightGray, BindingMode.OneWay, null, OnPopupBorderColorChanged, null, null);
 
         /// <summary>
         /// Identifies the <see cref="ButtonToggleColor"/> dependency property.
@@ -157,8 +157,15 @@ namespace Syncfusion.XForms.RichTextEditor
         /// </summary>
         internal Color ButtonToggleColor
         {
-            get;
-            set;
+            get
+            {
+                return (Color)this.GetValue(ButtonToggleColorProperty);
+            }
+
+            set
+            {
+                this.SetValue(ButtonToggleColorProperty, value);
+            }
         }
 
         /// <summary>
@@ -166,8 +173,15 @@ namespace Syncfusion.XForms.RichTextEditor
         /// </summary>
         internal Color ColorButtonSelectionColor
         {
-            get;
-            set;
+            get
+            {
+                return (Color)this.GetValue(ColorButtonSelectionColorProperty);
+            }
+
+            set
+            {
+                this.SetValue(ColorButtonSelectionColorProperty, value);
+            }
         }
 
         /// <summary>
@@ -196,9 +210,9 @@ namespace Syncfusion.XForms.RichTextEditor
         /// <param name="newValue">New value.</param>
         private static void OnToolbarBorderColorChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is SfRichTextEditor)
+            if (bindable is SfRichTextEditor || bindable is ToolbarSettings)
             {
-                var newToolbarSettings = (bindable as SfRichTextEditor).ToolbarSettings;
+                var newToolbarSettings = bindable as ToolbarSettings ?? (bindable as SfRichTextEditor).ToolbarSettings;
                 if (newToolbarSettings != null && newToolbarSettings.Parent != null && newToolbarSettings.Parent.Toolbar != null)
                 {
                     newToolbarSettings.Parent.GetToolbarContainer().ToolbarGridBorder.BackgroundColor = (Color)newValue;
@@ -215,9 +229,9 @@ namespace Syncfusion.XForms.RichTextEditor
         /// <param name="newValue">New value.</param>
         private static void OnToolbarDividerColorChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is SfRichTextEditor)
+            if (bindable is SfRichTextEditor || bindable is ToolbarSettings)
             {
-                var newToolbarSettings = (bindable as SfRichTextEditor).ToolbarSettings;
+                var newToolbarSettings = bindable as ToolbarSettings ?? (bindable as SfRichTextEditor).ToolbarSettings;
                 if (newToolbarSettings != null && newToolbarSettings.Parent != null && newToolbarSettings.Parent.Toolbar != null)
                 {
                     foreach(View child in newToolbarSettings.Parent.Toolbar.Children)
