@@ -11,10 +11,15 @@ namespace MyDiary.Tests
 
 		static long Rows()
 		{
+			return (long)Query("select count(*) from diary");
+		}
+
+		static object Query(string sql)
+		{
 			using (SqliteConnection store = new SqliteConnection("Data Source=MyDiary.dat"))
 			{
 				store.Open();
-				return (long)new SqliteCommand("select count(*) from diary", store).ExecuteScalar();
+				return new SqliteCommand(sql, store).ExecuteScalar();
 			}
 		}
 
@@ -32,6 +37,23 @@ namespace MyDiary.Tests
 				diary.PickDay(DateTime.Today);
 				Assert.Equal("Went to the sea.", diary.Page.Text.TrimEnd());
 				Assert.Empty(diary.Messages);
+			}
+		}
+
+		[Fact]
+		public void AnUnreadablePageIsReportedAndWritingOverItKeepsOneRow()
+		{
+			using (Driver diary = new Driver("Jane"))
+			{
+				diary.Book.Close();
+				Query("insert into diary values ('jane', '" + DateTime.Today.ToShortDateString() + "', 'Went to the sea.')");
+				diary.Start("Jane");
+				Assert.Equal(new[] { "读取错误！" }, diary.Messages);
+				diary.Page.Text = "Went to the mountains.";
+				diary.PickDay(yesterday);
+				Assert.Equal(1, Rows());
+				diary.PickDay(DateTime.Today);
+				Assert.Equal("Went to the mountains.", diary.Page.Text.TrimEnd());
 			}
 		}
 

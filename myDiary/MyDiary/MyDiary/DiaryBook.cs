@@ -614,12 +614,12 @@ namespace MyDiary
 
 				if(dr.Read())
 				{
+					hasEntry=true;		// the row is there, even when its text cannot be read
 					byte[] fileBytes = new byte[Convert.ToInt32(dr.GetBytes(0, 0, null, 0, Int32.MaxValue))];
 					long bytesRead = dr.GetBytes(0, 0, fileBytes, 0, fileBytes.Length);
 					ASCIIEncoding anAscii = new ASCIIEncoding();
 
 					DiaryTextBox.Rtf = anAscii.GetString(fileBytes, 0, Convert.ToInt32(bytesRead));
-					hasEntry=true;
 				}
 				else
 				{
@@ -631,7 +631,7 @@ namespace MyDiary
 			}
 			catch
 			{
-				hasEntry=false;
+				ShowError("读取错误！");
 			}
 			DiaryTextBox.SelectionLength=0;
 			showCharCount();
@@ -774,6 +774,7 @@ namespace MyDiary
 			{
 				ShowError("找不到数据存储库MyDiary.mdb");
 				Application.Exit();
+				return;
 			}
 			DiaryTextBox.SelectionFont=DiaryTextBox.Font;
 			LoadFonts();
